@@ -16,7 +16,7 @@ public class FollowPlayer : MonoBehaviour {
     private void Update() {
         if (PlayerPosition != null) {
             var pos = Vector2.SmoothDamp(transform.position, PlayerPosition.position, ref Velocity, SmoothTime);
-            transform.position = pos + Vector3.forward * transform.position.z;
+            transform.position = (Vector3)pos + Vector3.forward * transform.position.z;
         } else {
             FindPlayer();
         }
