@@ -10,14 +10,14 @@ public class OppositeInput : PlayerMovement {
 
             if (!WalkSound.isPlaying && 0.1f > rb.velocity.y && rb.velocity.y > -0.1f) {
                 WalkSound.Play();
-            } else {
+            } else if (rb.velocity.y >= 0.1f || rb.velocity.y <= -0.1f) {
                 WalkSound.Stop();
             }
         } else if (Input.GetKey("a") || Input.GetKey(KeyCode.LeftArrow)) {
             direction = 1;
             if (!WalkSound.isPlaying && 0.1f > rb.velocity.y && rb.velocity.y > -0.1f) {
                 WalkSound.Play();
-            } else {
+            } else if (rb.velocity.y >= 0.1f || rb.velocity.y <= -0.1f) {
                 WalkSound.Stop();
             }
         } else {
