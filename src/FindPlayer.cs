@@ -10,7 +10,7 @@ public class FindPlayer : MonoBehaviour {
     }
 
     private void TryToFindPlayer() {
-        var player = UnityEngine.GameObject.FindGameObjectWithTag("Player");
+        var player = GameObject.FindGameObjectWithTag("Player");
         if (player != null) {
             smartCamera.Follow = player.transform;
         }
