@@ -23,10 +23,10 @@ public class FollowPlayer : MonoBehaviour {
     }
 
     private void FindPlayer() {
-        var pp = GameObject.FindGameObjectWithTag("Player");
+        var player = GameObject.FindGameObjectWithTag("Player");
 
-        if (pp != null) {
-            PlayerPosition = pp.transform;
+        if (player != null) {
+            PlayerPosition = player.transform;
         }
     }
 }
