@@ -71,12 +71,12 @@ public class PlayerMovement : MonoBehaviour {
     }
 
     private bool IsGrounded() {
-        Vector2 a = new Vector2(.01f, -.05f);
+        Vector2 inset = new Vector2(.01f, -.05f);
 
         var down = (Vector2.down * .2f);
         Vector2 topLeft = box.bounds.min;
         Vector2 bottomRight = topLeft + Vector2.right * box.bounds.size.x + down;
 
-        return Physics2D.OverlapArea(topLeft + a, bottomRight - a, CanJumpOnLayer) != null;
+        return Physics2D.OverlapArea(topLeft + inset, bottomRight - inset, CanJumpOnLayer) != null;
     }
 }
